@@ -28,7 +28,7 @@ namespace FileSync.ClientApp
                 {
                     ThreadPool.QueueUserWorkItem(OnUpdate, i);
                 }
-            }, null, 60 * 1000, 60 * 1000);
+            }, null, ClientSection.Instance.Timer, ClientSection.Instance.Timer);
 
             Thread.Sleep(Timeout.Infinite);
         }
