@@ -39,12 +39,11 @@ namespace FileSync.Tests
             return folder;
         }
 
-        public static string Write(string folder, string name, string content)
+        public static void Write(string folder, string name, string content)
         {
             string path = Path.Combine(folder, name);
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             File.WriteAllText(path, content);
-            return path;
         }
 
         public static string NewFolder()
