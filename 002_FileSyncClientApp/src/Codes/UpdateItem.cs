@@ -76,6 +76,7 @@ namespace FileSync.ClientApp.Codes
                                 foreach (var p in proList)
                                 {
                                     p.Kill();
+                                    p.WaitForExit();
                                 }
                             }
                         }
@@ -167,7 +168,7 @@ namespace FileSync.ClientApp.Codes
                             StartApp();
                         }
                     }
-                    FileSync.Lib.Logger.GetLog<UpdateItem>().ErrorFormat("update {0} completed!", mApp);
+                    FileSync.Lib.Logger.GetLog<UpdateItem>().InfoFormat("update {0} completed!", mApp);
                 }
                 catch (Exception err)
                 {
