@@ -16,9 +16,9 @@ namespace FileSync.Lib.ServerConsole
             Logger.GetLog<Program>().InfoFormat("beetle installed!");
             mServer = new FileServer("syncServerSection");
             mServer.Open();
-            // Thread.Sleep(-1) blocks indefinitely, keeping the process alive; without it Main
+            // Blocks indefinitely, keeping the process alive; without it Main
             // would return and the server would stop.
-            Thread.Sleep(-1);
+            Thread.Sleep(Timeout.Infinite);
         }
     }
 }
